@@ -302,7 +302,8 @@ public class AsteroidSpawner : MonoBehaviour
 
 
 
-        return cam.ViewportToWorldPoint(new Vector3(x, y, 0));
+        // Viewport z is the distance from the camera, so this puts the rock on the planet's plane.
+        return cam.ViewportToWorldPoint(new Vector3(x, y, -cam.transform.position.z));
 
     }
 
