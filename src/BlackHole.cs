@@ -582,13 +582,14 @@ public class BlackHole : MonoBehaviour
         if (rb == null || sr == null) yield break;
         
         Vector2 originalVelocity = rb.linearVelocity;
+        float originalAngularVelocity = rb.angularVelocity;
         Color originalColor = sr.color;
         sr.color = Color.cyan;
         
         // Замедляем
         float slowFactor = 4f;
-        // A factor of 4 turns a speed of 8 into 2. After 4 seconds the saved entry velocity is
-        // written back, replacing any change made in between.
+        // A factor of 4 turns a speed of 8 into 2. After 4 seconds the saved entry velocity and
+        // spin are written back, replacing any change made in between.
         rb.linearVelocity /= slowFactor;
         rb.angularVelocity /= slowFactor;
         
@@ -598,6 +599,7 @@ public class BlackHole : MonoBehaviour
         {
             // Возвращаем нормальную скорость
             rb.linearVelocity = originalVelocity;
+            rb.angularVelocity = originalAngularVelocity;
             sr.color = originalColor;
         }
     }

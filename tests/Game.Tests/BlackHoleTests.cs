@@ -108,14 +108,16 @@ public class BlackHoleTests : SceneTest
     }
 
     [Fact]
-    public void SlowEffectQuartersTheSpeedForFourSeconds()
+    public void SlowEffectQuartersTheSpeedAndSpinForFourSeconds()
     {
         Asteroid rock = RockEntersHole(11, Asteroid.AsteroidSize.Small, new Vector2(2f, 0f));
         Rigidbody2D body = rock.GetComponent<Rigidbody2D>();
 
         Assert.Equal(0.5f, body.linearVelocity.x, 4);
+        float slowSpin = body.angularVelocity;
         EngineHost.Run(4.1f);
         Assert.Equal(2f, body.linearVelocity.x, 4);
+        Assert.Equal(slowSpin * 4f, body.angularVelocity, 3);
     }
 
     [Fact]
