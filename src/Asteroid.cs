@@ -132,10 +132,10 @@ public class Asteroid : MonoBehaviour
 
     void Update()
     {
-        WrapScreenCorrected();
+        WrapAroundScreen();
     }
 
-    void WrapScreenCorrected()
+    void WrapAroundScreen()
     {
         // Without a main camera the rock never wraps.
         if (Camera.main == null) return;
