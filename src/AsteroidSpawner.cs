@@ -2,8 +2,6 @@ using UnityEngine;
 
 using System.Collections.Generic;
 
-using System.Linq;
-
 
 
 /// <summary>
