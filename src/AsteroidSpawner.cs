@@ -264,35 +264,35 @@ public class AsteroidSpawner : MonoBehaviour
 
             case 0: // Вверх
 
-                // The 0.1 to 0.9 range keeps spawns away from the corners, and 1.1 or -0.1 places
-                // them a tenth of the view outside.
-                x = Random.Range(0.1f, 0.9f);
+                // The margin keeps spawns away from the corners and places them that far outside,
+                // so 0.1 gives 0.1 to 0.9 along the edge and 1.1 or -0.1 across it.
+                x = Random.Range(spawnMargin, 1f - spawnMargin);
 
-                y = 1.1f;
+                y = 1f + spawnMargin;
 
                 break;
 
             case 1: // Вправо
 
-                x = 1.1f;
+                x = 1f + spawnMargin;
 
-                y = Random.Range(0.1f, 0.9f);
+                y = Random.Range(spawnMargin, 1f - spawnMargin);
 
                 break;
 
             case 2: // Вниз
 
-                x = Random.Range(0.1f, 0.9f);
+                x = Random.Range(spawnMargin, 1f - spawnMargin);
 
-                y = -0.1f;
+                y = -spawnMargin;
 
                 break;
 
             case 3: // Влево
 
-                x = -0.1f;
+                x = -spawnMargin;
 
-                y = Random.Range(0.1f, 0.9f);
+                y = Random.Range(spawnMargin, 1f - spawnMargin);
 
                 break;
 
