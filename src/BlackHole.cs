@@ -389,8 +389,7 @@ public class BlackHole : MonoBehaviour
 
     private void Effect_TeleportAsteroid(Asteroid asteroid)
     {
-        Vector3 newPosition = GetRandomPosition();
-        asteroid.transform.position = newPosition;
+        asteroid.transform.position = GetRandomPosition();
     }
 
     private void Effect_ApplyToAllAsteroids()
